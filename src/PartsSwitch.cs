@@ -39,7 +39,7 @@ public class PartsSwitch : Parts
 					mainMgr.AddTreasureStr(treasure_str);
 				}
 				
-				mainMgr.ShowHeadRightParts(code,nameJ,messageJ);
+				mainMgr.ShowHeadRightParts(code,name,message);
 			}
 		}
 	}

@@ -1,0 +1,3 @@
+public enum FLAG {
+	CLICK_DEAD = 52
+}

@@ -1,0 +1,8 @@
+public enum ITEM {
+	GOLD_WALLET = 1,
+	EXP_MAGNET = 3,
+	GOLD_MAGNET = 4,
+	ENERGY_CRUSTAL = 6,
+	GOLD_POD = 7,
+	SAFE_WALLET = 10
+}
