@@ -18,6 +18,7 @@ public static class Game
 	/// <summary>Registers the world, loads Main and runs its first frames; returns the first screen.</summary>
 	public static string Start()
 	{
+		reported = 0;
 		World.Register();
 		EngineHost.LoadScene("Main");
 		EngineHost.RunFrames(2);
@@ -60,7 +61,11 @@ public static class Game
 			case "export":
 				return Player().params_export + "\n";
 			case "import":
-				if (arg == string.Empty) return "usage: import TEXT (from export)\n";
+				string[] fields = arg.Split(' ', ',', '.', ':', '\t');
+				long number;
+				for (int i = 0; i < fields.Length - 1; i++)
+					if (i != 1 && !long.TryParse(fields[i], out number)) fields = new string[0];
+				if (fields.Length != Player().params_export.Split(':').Length) return "usage: import TEXT (the text that export prints, with its numbers changed)\n";
 				Player().params_import = arg;
 				return "import set: the player reads it within 60 frames (wait 60)\n";
 			default:
@@ -118,6 +123,8 @@ public static class Game
 			GameObject obj = GameObject.Find(bar);
 			if (obj) sb.Append(bar + " " + (obj.transform.localScale.x * 100f).ToString("0", CultureInfo.InvariantCulture) + "%\n");
 		}
+		Endingtrue2Image image = UnityEngine.Object.FindObjectOfType<Endingtrue2Image>();
+		if (image) sb.Append("picture " + image.GetComponent<SpriteRenderer>().sprite.name + "\n");
 		if (EngineHost.Dialog != null) sb.Append("DIALOG " + EngineHost.Dialog + "  (yes | no | close)\n");
 		List<string> lines = EngineHost.Reported;
 		if (reported > lines.Count) reported = 0;

@@ -23,12 +23,13 @@ public class Stage : MonoBehaviour {
 
 	/// <summary>
 	/// Old stage objects are destroyed before the new prefab is loaded; Destroy runs at frame end,
-	/// so both exist briefly.
+	/// so they are deactivated first and lookups right after this find only the new stage.
 	/// </summary>
 	public void SetStage(string code) {
 		Debug.Log("code = "+code);
 		GameObject[] objects = GameObject.FindGameObjectsWithTag("Stage");
 		foreach (GameObject obj in objects) {
+			obj.SetActive(false);
 			Destroy(obj);
 		}
 		mainMgr.clear_cnt = 0;
