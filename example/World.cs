@@ -88,7 +88,7 @@ public static class World
 		Stages();
 	}
 
-	/// <summary>The Main scene in the scene's order: panels and their texts, heads, menu, overlays, stage, player, MainMgr.</summary>
+	/// <summary>The Main scene in the scene's order: panels and their texts, heads, MainMgr, menu, overlays, stage, player.</summary>
 	static void BuildMain()
 	{
 		GameObject panel = new GameObject("Panel");
@@ -114,6 +114,10 @@ public static class World
 		Obj("HeadRightParts", null, 3f, 4f);
 		Obj("HeadRightBuild", null, 3f, 4f);
 
+		MainMgr mainMgr = Add<MainMgr>(new GameObject("MainMgr"));
+		for (int i = 0; i < fields.Length; i++)
+			if (texts[i] != null) fields[i].SetValue(mainMgr, texts[i]);
+
 		Add<MenuBtnMain>(Obj("MenuBtnMain", null, -4f, -4f));
 		Add<MenuBtnItem>(Obj("MenuBtnItem", null, -2f, -4f));
 		Add<MenuBtnShop>(Obj("MenuBtnShop", null, 0f, -4f));
@@ -129,9 +133,6 @@ public static class World
 		Add<Player>(Obj("Player", null, -4f, 4f));
 		Add<AdMob>(new GameObject("AdMob"));
 
-		MainMgr mainMgr = Add<MainMgr>(new GameObject("MainMgr"));
-		for (int i = 0; i < fields.Length; i++)
-			if (texts[i] != null) fields[i].SetValue(mainMgr, texts[i]);
 	}
 
 	static void Stage(string code, int id, string name, string nameJ, string message, Action<StageA> set, Action<Transform> parts)
