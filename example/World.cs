@@ -43,8 +43,8 @@ public static class World
 		EngineHost.RegisterScene("Main", BuildMain);
 		EngineHost.RegisterScene("Endingtrue2", () => Add<Endingtrue2Mgr>(new GameObject("Endingtrue2Mgr")));
 
-		EngineHost.Prefab("Prefabs/Common/Slash", go => Add<Slash>(Obj("Slash", go.transform)));
-		EngineHost.Prefab("Prefabs/Common/SlashB", go => Add<Slash>(Obj("SlashB", go.transform)));
+		EngineHost.Prefab("Prefabs/Common/Slash", go => { go.AddComponent<SpriteRenderer>(); Add<Slash>(go); });
+		EngineHost.Prefab("Prefabs/Common/SlashB", go => { go.AddComponent<SpriteRenderer>(); Add<Slash>(go); });
 		EngineHost.Prefab("Prefabs/Common/Levelup", go => { go.AddComponent<SpriteRenderer>(); Add<Levelup>(go); });
 		EngineHost.Prefab("Prefabs/Common/SelectorBuild", go => go.AddComponent<SpriteRenderer>());
 

@@ -413,8 +413,11 @@ public class Player : MonoBehaviour {
 				// ゾンビ化モンスターによる量産後経験値が取得できない状態対策
 				if (exp < 0L) {
 					// Grants several levels when the deficit exceeds one step, e.g. exp -1200 with
-					// value 500 gives 1200/500+1 = 3 levels. Dividing by value 0 would throw; the
-					// divisors above can bring it to 0 when value is smaller than them.
+					// value 500 gives 1200/500+1 = 3 levels. A step that the divisors above brought
+					// down to 0 counts as 1.
+					if (value == 0L) {
+						value = 1L;
+					}
 					r = System.Math.Abs(exp) / value + 1L;
 				}
 

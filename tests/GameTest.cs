@@ -34,6 +34,30 @@ public abstract class GameTest : IDisposable
 	protected static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
 	protected static string Report { get { return string.Join("\n", EngineHost.Reported); } }
 
+	/// <summary>Writes a save value before the start, as MainMgr.LoadPlayerPrefs reads it.</summary>
+	protected static void Pref(string key, object value)
+	{
+		PreviewLabs.PlayerPrefs.SetString(key, value is bool b ? (b ? "1" : "0") : value.ToString());
+	}
+
+	/// <summary>Quits and starts the game again on the same save folder; arrange may write the save between.</summary>
+	protected string Restart(Action arrange = null)
+	{
+		EngineHost.Reset();
+		EngineHost.SaveFolder = save;
+		if (arrange != null) arrange();
+		return Game.Start();
+	}
+
+	protected static bool Shown(string path) { return EngineHost.Tappable(GameObject.Find(path)); }
+
+	/// <summary>Makes the hero strike first and hard, so each tap on an enemy is the hero's blow.</summary>
+	protected static void StrongHero(long str = 1000)
+	{
+		Hero.speed = 1000000000000L;
+		Hero.str = str;
+	}
+
 	/// <summary>Moves to a stage as a door would, and waits out the fade.</summary>
 	protected static void GoTo(string code)
 	{
