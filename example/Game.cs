@@ -123,8 +123,10 @@ public static class Game
 			GameObject obj = GameObject.Find(bar);
 			if (obj) sb.Append(bar + " " + (obj.transform.localScale.x * 100f).ToString("0", CultureInfo.InvariantCulture) + "%\n");
 		}
-		Endingtrue2Image image = UnityEngine.Object.FindObjectOfType<Endingtrue2Image>();
-		if (image) sb.Append("picture " + image.GetComponent<SpriteRenderer>().sprite.name + "\n");
+		foreach (Component picture in new Component[] { UnityEngine.Object.FindObjectOfType<HeadRightItemDisp>(), UnityEngine.Object.FindObjectOfType<Endingtrue2Image>() }) {
+			Sprite sprite = picture ? picture.GetComponent<SpriteRenderer>().sprite : null;
+			if (sprite) sb.Append(picture.name + " picture " + sprite.name + "\n");
+		}
 		if (EngineHost.Dialog != null) sb.Append("DIALOG " + EngineHost.Dialog + "  (yes | no | close)\n");
 		List<string> lines = EngineHost.Reported;
 		if (reported > lines.Count) reported = 0;

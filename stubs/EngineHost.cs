@@ -39,9 +39,6 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Scene.Frame();
 		}
 
-		/// <summary>Game time in seconds: 0.02 a frame.</summary>
-		public static float Time { get { return Scene.frame * Scene.FrameTime; } }
-
 		/// <summary>Whether a tap can reach the object: in the scene, active and on the screen.</summary>
 		public static bool Tappable(GameObject go)
 		{

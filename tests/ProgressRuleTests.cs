@@ -53,6 +53,18 @@ public class ProgressRuleTests : GameTest
 		Assert.Equal(0, Mgr.flag[10]);
 	}
 
+	[Fact]
+	public void ResetAwayFromPhonesActsAtOnceWithoutADialog()
+	{
+		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+		Pref("player_gold", 500);
+		Game.Start();
+		string screen = Do("tap MenuBtnSetting", "tap MSetting/Reset", "wait 25");
+		Assert.DoesNotContain("DIALOG", screen);
+		Assert.Contains("Gold: 0", screen);
+		Assert.Null(GameObject.Find("MSetting"));
+	}
+
 	[Theory]
 	[InlineData(ShowResult.Skipped, "Skip...")]
 	[InlineData(ShowResult.Failed, "Error...")]
