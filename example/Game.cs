@@ -59,8 +59,9 @@ public static class Game
 			case "close":
 				return (EngineHost.PressDialog(words[0]) ? string.Empty : "no '" + words[0] + "' button open\n") + Screen();
 			case "export":
-				return Player().params_export + "\n";
 			case "import":
+				if (!Player()) return "no hero in this scene\n";
+				if (words[0] == "export") return Player().params_export + "\n";
 				string[] fields = arg.Split(' ', ',', '.', ':', '\t');
 				long number;
 				for (int i = 0; i < fields.Length - 1; i++)

@@ -312,7 +312,7 @@ namespace UnityEngine
 
 		public static string persistentDataPath
 		{
-			get { return dataPathSet ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TapRpg"); }
+			get { return dataPathSet ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "TapRpg"); }
 		}
 
 		public static void LoadLevel(string name) { Scene.pendingLevel = name; }
