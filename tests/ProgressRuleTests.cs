@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Death left open, the Sky stages, export and import, and the ad's answers.</summary>
+/// <summary>Death left open, the Sky stages, export and import (also without the hero), and the ad's answers.</summary>
 public class ProgressRuleTests : GameTest
 {
 	[Fact]
@@ -51,6 +51,16 @@ public class ProgressRuleTests : GameTest
 		Assert.Contains("Title: MY HOUSE", screen);
 		Assert.Equal(text, Hero.params_export);
 		Assert.Equal(0, Mgr.flag[10]);
+	}
+
+	[Fact]
+	public void ExportAndImportWithoutTheHeroSayThereIsNone()
+	{
+		Pref("stage_code", "Sky/Sky01");
+		Game.Start();
+		Assert.Contains("scene loaded: Endingbad", Do("tap EnemySky", "wait 160"));
+		Assert.Equal("no hero in this scene\n", Do("export"));
+		Assert.Equal("no hero in this scene\n", Do("import junk"));
 	}
 
 	[Fact]
