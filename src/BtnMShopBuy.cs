@@ -34,7 +34,7 @@ public class BtnMShopBuy : MonoBehaviour {
 
 		// This only hides the renderer. The collider still receives taps, so OnMouseDown repeats
 		// the check.
-		if(price > player.gold || param>=mainMgr.max){
+		if(price > player.gold || param>=mainMgr.max_up){
 			_renderer.enabled=false;
 		}else{
 			_renderer.enabled=true;
@@ -114,7 +114,7 @@ public class BtnMShopBuy : MonoBehaviour {
 		long param = GetParam();
 
 		// お金がない、上限を超えている場合
-		if(price > player.gold || param>=mainMgr.max){
+		if(price > player.gold || param>=mainMgr.max_up){
 			return;
 		}
 
@@ -163,7 +163,7 @@ public class BtnMShopBuy : MonoBehaviour {
 				// stops there.
 				while(player.hp_price <= player.gold && player.hp_up < mainMgr.max_up){
 					player.gold -= player.hp_price;
-					player.hp_up+=1;
+					player.hp_up+=10;
 					player.hp_price*=2;
 					if(player.hp_up > mainMgr.max_up){player.hp_up = mainMgr.max_up;}
 				}

@@ -150,6 +150,9 @@ public class Enemy : MonoBehaviour
 					player.EnemyBuster (exp, gold, def, enemy_code);
 				}					
 			}
+			if (Input.GetKeyUp(KeyCode.Return)) {
+				OnMouseUp ();
+			}
         }
 
         protected virtual void FixedUpdate()

@@ -166,8 +166,8 @@ public class Player : MonoBehaviour {
 	}
 	/// <summary>
 	/// Import reads fields in exactly the order export writes them; any new field must be added to
-	/// both at the same index. Throws if the text has too few fields or a non-number where a number
-	/// is expected.
+	/// both at the same index. Text with too few fields, or a field that is not a number of its type,
+	/// is dropped before anything is overwritten.
 	/// </summary>
 	private void paramsCheck() {
 		int i = 0;
@@ -176,6 +176,21 @@ public class Player : MonoBehaviour {
 			// splits fine, but one containing '.' or ':' would shift every later field.
 			char[] delimiterChars = { ' ', ',', '.', ':', '\t' };
 			string[] sp = params_import.Split(delimiterChars);
+			int need = 21 + 3 * mainMgr.stage_id_max + mainMgr.num_item_max + mainMgr.flag_max;
+			bool valid = sp.Length >= need;
+			long number;
+			int count;
+			for (int k = 0; valid && k < need; k++) {
+				if (k == 0 || k > 20) {
+					valid = int.TryParse(sp[k], out count);
+				} else if (k > 1) {
+					valid = long.TryParse(sp[k], out number);
+				}
+			}
+			if (!valid) {
+				params_import = string.Empty;
+				return;
+			}
 			mainMgr.stage_id = System.Convert.ToInt32(sp[i]); i++;
 			mainMgr.stage_code = sp[i]; i++;
 

@@ -80,7 +80,8 @@ public class StageFire : MonoBehaviour {
 						}
 
 						//最大HPのcnt％をダメージとして受ける
-						long damage = (player.hp_max / 100) * cnt;
+						// Rounded up, so a max HP below 100 burns too; split so a large one does not overflow.
+						long damage = (player.hp_max / 100) * cnt + ((player.hp_max % 100) * cnt + 99) / 100;
 
 						player.SetDamage(3);	//アニメ＞ダメージ
 						player.hp -= damage;

@@ -61,7 +61,7 @@ namespace UnityEngine
 		{
 			Scene.keys.Add(key);
 			try { RunFrames(frames); }
-			finally { Scene.keys.Remove(key); }
+			finally { Scene.keys.Remove(key); Scene.keysUp.Add(key); }
 		}
 
 		public static RuntimePlatform Platform { set { Application.platformSet = value; } }
@@ -86,6 +86,7 @@ namespace UnityEngine
 			Scene.prefabs.Clear();
 			Scene.scenes.Clear();
 			Scene.keys.Clear();
+			Scene.keysUp.Clear();
 			Scene.pendingLevel = null;
 			Scene.frame = 0;
 			Random.rng = new System.Random(1);

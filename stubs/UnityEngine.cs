@@ -323,6 +323,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return Scene.keys.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return Scene.keysUp.Contains(key); }
 	}
 
 	public static class Debug
@@ -354,6 +355,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 		internal static bool prefabMode;
 		internal static bool building;
@@ -517,6 +519,7 @@ namespace UnityEngine
 				}
 			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb)) Invoke(mb, "FixedUpdate");
 			foreach (MonoBehaviour mb in Behaviours()) if (Runs(mb)) Invoke(mb, "Update");
+			keysUp.Clear();
 			foreach (Routine r in routines.ToArray())
 				if (r.resumeFrame <= frame && routines.Contains(r)) Step(r);
 			frame++;

@@ -193,7 +193,7 @@ public class JobTests : GameTest
 		Assert.Contains("sound: se_buy", screen);
 
 		screen = Do("tap MShop/BuyHpAll", "wait 1"); // 100 + 200 + 400
-		Assert.Contains("Hp: 13", screen);
+		Assert.Contains("Hp: 40", screen); // 10 a step, as a single buy
 		Assert.Contains("HpPrice: 800", screen);
 		Assert.Contains("Gold: 200", screen);
 		Assert.DoesNotContain("exception", Report);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Death left open, the Sky stages, export and import (also without the hero), and the ad's answers.</summary>
+/// <summary>Death left open, the Sky stages, export and import (also of bad text and without the hero), and the ad's answers.</summary>
 public class ProgressRuleTests : GameTest
 {
 	[Fact]
@@ -51,6 +51,12 @@ public class ProgressRuleTests : GameTest
 		Assert.Contains("Title: MY HOUSE", screen);
 		Assert.Equal(text, Hero.params_export);
 		Assert.Equal(0, Mgr.flag[10]);
+
+		Hero.params_import = "1:House/House01:99:x"; // too few fields and a non-number: nothing changes
+		Do("wait 120");
+		Assert.Equal(string.Empty, Hero.params_import);
+		Assert.Equal(text, Hero.params_export);
+		Assert.DoesNotContain("exception", Report);
 	}
 
 	[Fact]

@@ -43,7 +43,7 @@ public class ShopRuleTests : GameTest
 		Do("tap MenuBtnShop");
 		Assert.Contains("HpPrice: -", Do("tap MShop/BuyHpAll", "wait 1"));
 		Assert.Equal(MaxUp, Hero.hp_up);
-		Assert.Equal(1000 - 1 - 2, Hero.gold);
+		Assert.Equal(1000 - 1, Hero.gold); // one step of 10, clamped
 		Assert.Equal(100f, GameObject.Find("MShop/waitplease").transform.position.x);
 	}
 
