@@ -53,84 +53,84 @@ public class Endingtrue2Mgr : MonoBehaviour {
         yield return new WaitForSeconds(1f);
 
         GameObject objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image1");
-        GameObject obj = Instantiate(objImage) as GameObject;
+        GameObject obj = Instantiate(objImage);
         Endingtrue2Image objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
 
         objClass.status = 999;
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image2");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
 
         objClass.status = 999;
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image3");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image4");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image5");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image6");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image7");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image8");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image9");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image10");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image11");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
 
         yield return new WaitForSeconds(1f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2Image12");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;
@@ -138,7 +138,7 @@ public class Endingtrue2Mgr : MonoBehaviour {
         // The final image gets a three-second lead-in, where the story images get one.
         yield return new WaitForSeconds(3f);
         objImage = (GameObject)Resources.Load("Prefabs/Endingtrue2/Endingtrue2ImageFin");
-        obj = Instantiate(objImage) as GameObject;
+        obj = Instantiate(objImage);
         objClass = obj.GetComponent<Endingtrue2Image>();
         yield return new WaitForSeconds(objClass.aliveTimer);
         objClass.status = 999;

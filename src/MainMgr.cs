@@ -781,7 +781,7 @@ public class MainMgr : MonoBehaviour
 
         if (prefab)
         {
-            GameObject objParts = Instantiate(prefab) as GameObject;
+            GameObject objParts = Instantiate(prefab);
             objParts.name = "Parts";
 
             objParts.transform.parent = ObjHeadRightParts.transform;
@@ -866,7 +866,7 @@ public class MainMgr : MonoBehaviour
 
             if (prefab)
             {
-                GameObject objEnemy = Instantiate(prefab) as GameObject;
+                GameObject objEnemy = Instantiate(prefab);
                 objEnemy.name = "Enemy";
 
                 objEnemy.transform.parent = ObjHeadRightEnemy.transform;
@@ -1162,7 +1162,7 @@ public class MainMgr : MonoBehaviour
                     GameObject selector_prefab = (GameObject)Resources.Load("Prefabs/Common/SelectorBuild");
                     if (selector_prefab)
                     {
-                        selector = Instantiate(selector_prefab) as GameObject;
+                        selector = Instantiate(selector_prefab);
                         selector.transform.position = obj.transform.position;
 
                         GameObject obj_parent = GameObject.Find("Stage/StageA");
@@ -1306,7 +1306,7 @@ public class MainMgr : MonoBehaviour
         GameObject objMItem = (GameObject)Resources.Load("Prefabs/MItem");
         if (objMItem)
         {
-            GameObject objMItemInstant = Instantiate(objMItem) as GameObject;
+            GameObject objMItemInstant = Instantiate(objMItem);
             objMItemInstant.name = "MItem";
         }
 
@@ -1372,7 +1372,7 @@ public class MainMgr : MonoBehaviour
         GameObject objMShop = (GameObject)Resources.Load("Prefabs/MShop");
         if (objMShop)
         {
-            GameObject objMShopInstant = Instantiate(objMShop) as GameObject;
+            GameObject objMShopInstant = Instantiate(objMShop);
             objMShopInstant.name = "MShop";
         }
 
@@ -1464,7 +1464,7 @@ public class MainMgr : MonoBehaviour
         GameObject objMSetting = (GameObject)Resources.Load("Prefabs/MSetting");
         if (objMSetting)
         {
-            GameObject objMSettingInstant = Instantiate(objMSetting) as GameObject;
+            GameObject objMSettingInstant = Instantiate(objMSetting);
             objMSettingInstant.name = "MSetting";
         }
 
@@ -1486,7 +1486,7 @@ public class MainMgr : MonoBehaviour
         GameObject objContinue = (GameObject)Resources.Load("Prefabs/Continue");
         if (objContinue)
         {
-            GameObject objContinueInstant = Instantiate(objContinue) as GameObject;
+            GameObject objContinueInstant = Instantiate(objContinue);
             objContinueInstant.name = "Continue";
         }
         else

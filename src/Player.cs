@@ -297,7 +297,7 @@ public class Player : MonoBehaviour {
 		gold += v;
 		gold_max = 0;
 		if (mainMgr.num_item[(int)ITEM.GOLD_WALLET] > 0) {
-			gold_max = Tool.GetMaxWallet ((int)mainMgr.num_item [(int)ITEM.GOLD_WALLET]);
+			gold_max = Tool.GetMaxWallet (mainMgr.num_item [(int)ITEM.GOLD_WALLET]);
 		}
 		if (gold > gold_max) {
 			gold = gold_max;
@@ -308,7 +308,7 @@ public class Player : MonoBehaviour {
 			return;
 		}
 		if (mainMgr.num_item [(int)ITEM.ENERGY_CRUSTAL] > 0) {
-			long param = Tool.GetParamEnergyCrystal ((int)mainMgr.num_item [(int)ITEM.ENERGY_CRUSTAL], hp_max);
+			long param = Tool.GetParamEnergyCrystal (mainMgr.num_item [(int)ITEM.ENERGY_CRUSTAL], hp_max);
 			// At least 1 HP is restored whenever the crystal is owned.
 			if (param <= 0) {param = 1;}
 			AddHp (param);
@@ -365,15 +365,15 @@ public class Player : MonoBehaviour {
 			enemy_exp = 0;
 		} else {
 			if (mainMgr.num_item [(int)ITEM.EXP_MAGNET] > 0) {
-				enemy_exp *= Tool.GetMagExpMagnet ((int)mainMgr.num_item [(int)ITEM.EXP_MAGNET]);	// エクスパ倍数
+				enemy_exp *= Tool.GetMagExpMagnet (mainMgr.num_item [(int)ITEM.EXP_MAGNET]);	// エクスパ倍数
 			}
 			exp -= enemy_exp;
 		}
 		if (mainMgr.num_item [(int)ITEM.GOLD_MAGNET] > 0) {
-			enemy_gold *= Tool.GetMagGoldMagnet ((int)mainMgr.num_item [(int)ITEM.GOLD_MAGNET]);	// ゴールドパオン
+			enemy_gold *= Tool.GetMagGoldMagnet (mainMgr.num_item [(int)ITEM.GOLD_MAGNET]);	// ゴールドパオン
 		}
 		AddGold (enemy_gold);
-		if (exp <= 0f) {
+		if (exp <= 0) {
 			bLevelUp = true;
 			if (level >= mainMgr.max) {
 				level = mainMgr.max;
@@ -474,7 +474,7 @@ public class Player : MonoBehaviour {
 				Sound.PlaySe ("se_levelup", 9);
 				GameObject asset = (GameObject)Resources.Load ("Prefabs/Common/Levelup");
 				if (asset) {
-					GameObject g = (GameObject)Object.Instantiate (asset);
+					Object.Instantiate (asset);
 				}
 			}
 		}

@@ -40,7 +40,7 @@ public class Stage : MonoBehaviour {
 		GameObject asset = (GameObject)Resources.Load (name);
 		if (asset) {
 			// The name "StageA" is what Player.OnMouseDown looks up under Stage.
-			GameObject g = (GameObject)Instantiate(asset);
+			GameObject g = Instantiate(asset);
 			g.name = "StageA";
 			g.transform.parent = objStage.transform;
 			g.tag = "Stage";

@@ -38,10 +38,10 @@ public class btnMSettingReset : MonoBehaviour
     
     void startReset()
     {
-        string message = $"Would you like to reset the game data and start over? (Benefits after all clear will remain)";
+        string message = "Would you like to reset the game data and start over? (Benefits after all clear will remain)";
         if (Application.systemLanguage == SystemLanguage.Japanese)
         {
-            message = $"ゲームデータをリセットして、最初からやり直しますか？（オールクリア後の特典は残ります）";
+            message = "ゲームデータをリセットして、最初からやり直しますか？（オールクリア後の特典は残ります）";
         }
 
         DialogManager.Instance.SetLabel("Yes", "No", "Close");
@@ -90,10 +90,10 @@ public class btnMSettingReset : MonoBehaviour
         mainMgr.ShowMMain ();
         mainMgr.StageMove ("House/House01");
 
-        string message= $"I reset it.";
+        string message= "I reset it.";
         if (Application.systemLanguage == SystemLanguage.Japanese)
         {
-            message = $"リセットしました。";
+            message = "リセットしました。";
         }
 
         DialogManager.Instance.SetLabel("Yes", "No", "Close");
