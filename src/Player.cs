@@ -77,7 +77,7 @@ public class Player : MonoBehaviour {
 			if (timer < interval && (timer % 3) == 0) {
 				_renderer.enabled = !_renderer.enabled;
 			}
-			if (timer == 26) {
+			if (timer == interval) {
 				rendererEnable(false);
 
 				// Only stages whose code contains "Sky" send the hero home at once; adding 1000

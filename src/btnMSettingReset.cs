@@ -61,9 +61,10 @@ public class btnMSettingReset : MonoBehaviour
     void execReset()
     {
         // セーブデータリセット
-        int flag52 = mainMgr.flag[52];
-        // flag[52] and the three settings are read before DeleteAll and written back after
-        // LoadPlayerPrefs, which reloads from the emptied store and would otherwise replace them.
+        int clickDead = mainMgr.flag[(int)FLAG.CLICK_DEAD];
+        // The CLICK_DEAD flag and the three settings are read before DeleteAll and written back
+        // after LoadPlayerPrefs, which reloads from the emptied store and would otherwise replace
+        // them.
         bool isSound = mainMgr.isSound;
         bool isMoveFade = mainMgr.isMoveFade;
         bool isFlash = mainMgr.isFlash;
@@ -74,7 +75,7 @@ public class btnMSettingReset : MonoBehaviour
         
         mainMgr.LoadPlayerPrefs ();
 
-        mainMgr.flag[52] = flag52;
+        mainMgr.flag[(int)FLAG.CLICK_DEAD] = clickDead;
         mainMgr.isSound = isSound;
         mainMgr.isMoveFade = isMoveFade;
         mainMgr.isFlash = isFlash;

@@ -16,14 +16,14 @@ public class btnMSettingUra : MonoBehaviour
     void OnMouseDown()
     {
         // The count lives only in this instance. From the 100th press on, each press sets
-        // flag[52], which execReset keeps.
+        // the CLICK_DEAD flag, which execReset keeps.
         click_cnt++;
         Debug.Log ("click_cnt = " + click_cnt);
 
         // 100回押すとフラグを立てる
         if (click_cnt >= 100)
         {
-            mainMgr.flag[52] = 1;
+            mainMgr.flag[(int)FLAG.CLICK_DEAD] = 1;
         }
     }
 }
