@@ -72,7 +72,7 @@ public class Enemy : MonoBehaviour
 	    protected int attackTimer;
 
 	    protected Renderer _renderer;
-        protected SpriteRenderer fz;
+        protected SpriteRenderer spRenderer;
 
         // 他スクリプトへの参照
 
@@ -86,11 +86,11 @@ public class Enemy : MonoBehaviour
 		    mainMgr = FindObjectOfType<MainMgr> ();
             player = FindObjectOfType<Player> ();
             _renderer = GetComponent<Renderer>();
-            fz = gameObject.GetComponent<SpriteRenderer>();
+            spRenderer = gameObject.GetComponent<SpriteRenderer>();
 
             z = transform.localEulerAngles.z;
-            flipX = fz.flipX;
-            flipY = fz.flipY;
+            flipX = spRenderer.flipX;
+            flipY = spRenderer.flipY;
 
 			// isAnimator is false when there is no Animator or it is disabled. It is passed on to
 			// the header copy.
@@ -213,25 +213,25 @@ public class Enemy : MonoBehaviour
                         }
                     }
                     if (wide > 0) {
-                        Vector3 v2;
-                        v2.x = position_org.x;
-                        v2.y = position_org.y;
+                        Vector3 position;
+                        position.x = position_org.x;
+                        position.y = position_org.y;
                         // z is always set to 0 here, not to position_org.z.
-                        v2.z = 0;
-                        int attack = (int)(UnityEngine.Random.value * 4);
-                        if (attack == 0) {
-                            v2.y = position_org.y - wide;
+                        position.z = 0;
+                        int direction = (int)(UnityEngine.Random.value * 4);
+                        if (direction == 0) {
+                            position.y = position_org.y - wide;
                         }
-                        if (attack == 1) {
-                            v2.x = position_org.x - wide;
+                        if (direction == 1) {
+                            position.x = position_org.x - wide;
                         }
-                        if (attack == 2) {
-                            v2.x = position_org.x + wide;
+                        if (direction == 2) {
+                            position.x = position_org.x + wide;
                         }
-                        if (attack == 3) {
-                            v2.y = position_org.y + wide;
+                        if (direction == 3) {
+                            position.y = position_org.y + wide;
                         }
-                        transform.position = v2;
+                        transform.position = position;
                     }
                 }
             }
@@ -493,11 +493,11 @@ public class Enemy : MonoBehaviour
         }
 
 		public void SetFlipX(bool flag) {
-			fz.flipX = flag;
+			spRenderer.flipX = flag;
 		}
 
 		public void SetFlipY(bool flag) {
-			fz.flipY = flag;
+			spRenderer.flipY = flag;
 		}
 
 		public void DestroyAnimator() {

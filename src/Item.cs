@@ -19,11 +19,11 @@ public class Item : MonoBehaviour
 		player = FindObjectOfType<Player> ();
 		position_org = transform.position;
 
-		Vector3 v2 = transform.position;
+		Vector3 pos = transform.position;
 		// Parked out of view at y 999 until flag[flag] is set. Update then moves it back to its
 		// placed position.
-		v2.y = 999;
-		transform.position = v2;
+		pos.y = 999;
+		transform.position = pos;
 	}
 	
 	void Start ()
